@@ -745,6 +745,12 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
                     System.Diagnostics.Process proc = new System.Diagnostics.Process();
                     System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo(aPdf.Outfile);
                     info.Verb = "Open";
+                    if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    {
+                        // Mono's shell execute does not hand a document to the desktop's opener, so
+                        // the opener is started with the file.
+                        info = new System.Diagnostics.ProcessStartInfo("xdg-open", "\"" + aPdf.Outfile + "\"");
+                    }
                     proc.StartInfo = info;
                     proc.Start();
                 }

@@ -3,6 +3,7 @@ using System.IO;
 
 using iTextSharp.text;
 using iTextSharp.text.pdf;
+using Point = System.Drawing.Point;
 
 namespace GalvoZa.Xo.Components.ASQ.Pdf
 {
@@ -113,7 +114,7 @@ namespace GalvoZa.Xo.Components.ASQ.Pdf
         /// </summary>
         public void WritePageNumber(PdfContentByte aContentBytes, int aNumber, int total)
         {
-            aContentBytes.SetColorFill(Color.WHITE);
+            aContentBytes.SetColorFill(BaseColor.White);
             aContentBytes.Rectangle(288, 3.6F, 36, 36);
             aContentBytes.Fill();
 
@@ -121,7 +122,7 @@ namespace GalvoZa.Xo.Components.ASQ.Pdf
             aContentBytes.BeginText();
             aContentBytes.SetFontAndSize(bf, 12);
             aContentBytes.SetGrayStroke(100);
-            aContentBytes.SetColorFill(Color.BLACK);
+            aContentBytes.SetColorFill(BaseColor.Black);
             aContentBytes.ShowTextAligned(1, aNumber.ToString() + " of " + total.ToString(), 306, 18, 0.0f);
             aContentBytes.EndText();
         }
@@ -159,7 +160,7 @@ namespace GalvoZa.Xo.Components.ASQ.Pdf
             table.Cellpadding = 1f;
             table.Cellspacing = 1f;
             table.DefaultCellBorderWidth = 0.0f;
-            table.DefaultCellBorderColor = Color.WHITE;
+            table.DefaultCellBorderColor = BaseColor.White;
 
             BaseFont bfBig = BaseFont.CreateFont("Helvetica", "Cp1252", false);
             Font fBig = new Font(bfBig, 12, Font.NORMAL);
@@ -190,7 +191,7 @@ namespace GalvoZa.Xo.Components.ASQ.Pdf
             table.Cellpadding = 1f;
             table.Cellspacing = 1f;
             table.DefaultCellBorderWidth = 0.0f;
-            table.DefaultCellBorderColor = Color.WHITE;
+            table.DefaultCellBorderColor = BaseColor.White;
 
             BaseFont bfBig = BaseFont.CreateFont("Helvetica", "Cp1252", false);
             Font fBig = new Font(bfBig, 12, Font.NORMAL);
