@@ -608,18 +608,8 @@ namespace Infragistics.Win.UltraWinGrid
             get { return this._view.CurrentRow == null ? null : new UltraGridRow(this, this._view.CurrentRow); }
             set
             {
-                DataGridViewCell first = null;
-                if (value != null)
-                {
-                    foreach (DataGridViewCell cell in value.ViewRow.Cells)
-                    {
-                        if (cell.Visible && first == null)
-                        {
-                            first = cell;
-                        }
-                    }
-                }
-                this._view.CurrentCell = first;
+                List<DataGridViewColumn> shown = this.ShownColumns();
+                this._view.CurrentCell = value == null || shown.Count == 0 ? null : value.ViewRow.Cells[shown[0].Index];
             }
         }
 

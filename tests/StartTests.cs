@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 using AsqExample;
@@ -77,6 +78,19 @@ namespace Asq.Tests
             this.patients.SelectedIndex = 3;
             Assert.Equal("Message:  Patient must be 3 to 60 months old.  No new results can be entered.", this.Status);
             Assert.False(this.Find<Button>("printQuestionaireButton").Enabled);
+        }
+
+        [Fact]
+        public void DoubleClickedIconShowsTheComponentsAssemblies()
+        {
+            PictureBox icon = this.Find<PictureBox>("iconBox");
+            typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(icon, new object[] { EventArgs.Empty });
+            Form about = Application.OpenForms.OfType<AboutDialog>().Single();
+            ListView assemblies = (ListView)about.Controls.Find("assemblyList", true).Single();
+            Assert.Equal("GalvoZa.Xo.Components.ASQ", assemblies.Items[0].Text);
+            Assert.Equal("1.0.0.0", assemblies.Items[0].SubItems[1].Text);
+            Assert.Contains(assemblies.Items.Cast<ListViewItem>(), item => item.Text == "iTextSharp.LGPLv2.Core");
+            about.Close();
         }
 
         [Fact]
