@@ -48,9 +48,10 @@ namespace GalvoZa.Xo.Components.ASQ
             {
                 this._profileStatus = 2;
             }
+            string form = this.Month.ToString();
             foreach (DataRow row in this.ResultTable.Rows)
             {
-                if (row["ASQ FORM (MOS)"].ToString().Trim() == this.Month.ToString() && TestDate(row) < this.ReferenceDate)
+                if (row["ASQ FORM (MOS)"].ToString().Trim() == form && TestDate(row) < this.ReferenceDate)
                 {
                     this._profileStatus = 0;
                 }
@@ -135,9 +136,10 @@ namespace GalvoZa.Xo.Components.ASQ
             {
                 if (this.IsWithinAsqRange)
                 {
+                    int age = this.AgeInMonths;
                     foreach (int month in FormMonths)
                     {
-                        if (month >= this.AgeInMonths)
+                        if (month >= age)
                         {
                             return month;
                         }
