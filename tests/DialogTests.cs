@@ -22,12 +22,12 @@ namespace Asq.Tests
             Helpers.Pump();
             UltraGrid grid = (UltraGrid)dialog.Controls.Find("grid", true).Single();
             ((DataGridView)grid.Controls[0]).EditingControl.Text = "37";
-            Assert.Equal("FINE MOTOR", grid.ActiveCell.Column.Key);
+            Assert.Equal("COMMUNICATION", grid.ActiveCell.Column.Key);
 
             var seen = Helpers.Driving(() => grid.PerformAction(UltraGridAction.NextCellByTab));
 
             Assert.Equal(new[] { "Invalid Data: Score values must be blank or a multiple of 5" }, seen);
-            Assert.Equal("", dialog.InputScoresRow["FINE MOTOR"]);
+            Assert.Equal("", dialog.InputScoresRow["COMMUNICATION"]);
             dialog.Close();
         }
 

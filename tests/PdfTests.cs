@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 using GalvoZa.Xo.Components.ASQ;
@@ -48,6 +49,14 @@ namespace Asq.Tests
             PdfReader reader = new PdfReader(generator.Outfile);
             Assert.Equal(1, reader.NumberOfPages);
             Assert.Contains("Child: Ann Example       Chart: 100201", PageText(reader, 1));
+        }
+
+        [Fact]
+        public void MakingAGeneratorLeavesNoFileInTemp()
+        {
+            string[] before = Directory.GetFiles(Path.GetTempPath());
+            new AsqQuestionairePdfGenerator();
+            Assert.Empty(Directory.GetFiles(Path.GetTempPath()).Except(before));
         }
 
         [Fact]

@@ -113,23 +113,23 @@ namespace Asq.Tests
             {
                 scores = (UltraGrid)dialog.Controls.Find("grid", true).Single();
                 DataGridView view = (DataGridView)scores.Controls[0];
-                Assert.Equal("FINE MOTOR", scores.ActiveCell.Column.Key);
-                view.EditingControl.Text = "3";
-                view.EditingControl.Text = "30";
-                Assert.Equal(Color.Purple, scores.Rows[0].Cells["FINE MOTOR CUTOFF"].Appearance.BackColor);
-                Assert.Equal("PROBLEM SOLVING", scores.ActiveCell.Column.Key);
+                Assert.Equal("COMMUNICATION", scores.ActiveCell.Column.Key);
+                view.EditingControl.Text = "1";
+                view.EditingControl.Text = "15";
+                Assert.Equal(Color.Purple, scores.Rows[0].Cells["COMMUNICATION CUTOFF"].Appearance.BackColor);
+                Assert.Equal("GROSS MOTOR", scores.ActiveCell.Column.Key);
                 ((Button)dialog.Controls.Find("okButton", true).Single()).PerformClick();
             });
 
             Assert.Equal(new[] { "Update Status: Success, scores successfully saved" }, seen);
             Assert.False(this.host.Session.Context.Visit.IsStub);
             UltraGrid grid = this.Find<UltraGrid>("grid");
-            Assert.Equal("30", grid.Rows.Single().Cells["FINE MOTOR"].Text);
+            Assert.Equal("15", grid.Rows.Single().Cells["COMMUNICATION"].Text);
             DataRow saved = new BMXNetSession(this.data).TableFromCommand("ASQ^DFN^1").Rows.Cast<DataRow>().Single();
             Assert.Equal("2026-12-14", saved["ASQ TEST DATE"]);
-            Assert.Equal("30", saved["FINE MOTOR"]);
-            Assert.Equal("34.50", saved["FINE MOTOR CUTOFF"]);
-            Assert.Equal("", saved["COMMUNICATION"]);
+            Assert.Equal("15", saved["COMMUNICATION"]);
+            Assert.Equal("15.64", saved["COMMUNICATION CUTOFF"]);
+            Assert.Equal("", saved["FINE MOTOR"]);
         }
 
         [Fact]

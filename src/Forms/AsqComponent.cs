@@ -34,6 +34,11 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
             {
                 components.Dispose();
             }
+            if (disposing && this.Context != null)
+            {
+                this.Context.Changed -= new EventHandler<ContextChangedArgs>(Context_Changed);
+                this.Session.RefreshRequested -= new EventHandler(Session_RefreshRequested);
+            }
             base.Dispose(disposing);
         }
 
@@ -274,7 +279,10 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
             // another call to Startup subscribes.
             if (this.Context != null)
             {
-                // Handlers are added and never removed, so each call to Startup subscribes again.
+                // Handlers are removed before they are added, so calling Startup again does not
+                // subscribe twice; Dispose removes them.
+                this.Context.Changed -= new EventHandler<ContextChangedArgs>(Context_Changed);
+                this.Session.RefreshRequested -= new EventHandler(Session_RefreshRequested);
                 this.Context.Changed += new EventHandler<ContextChangedArgs>(Context_Changed);
                 this.Session.RefreshRequested += new EventHandler(Session_RefreshRequested);
             }
@@ -575,7 +583,7 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
         private float ParseCutoffValue(string p)
         {
             // Remove grouping parenthesis
-            return float.Parse(p.Replace("(", "").Replace(")", ""));
+            return float.Parse(p.Replace("(", "").Replace(")", ""), System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public int ParseValidValue(string aString)
@@ -716,6 +724,7 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
                 {
                     this.RefreshAll();
                 }
+                dialog.Dispose();
             }
         }
 
@@ -753,6 +762,7 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
                     }
                     proc.StartInfo = info;
                     proc.Start();
+                    proc.Dispose();
                 }
                 else
                 {
@@ -833,6 +843,7 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
             dialog.StartPosition = FormStartPosition.CenterParent;
             // The dialog is owned by the top-level form rather than this control.
             DialogResult result = dialog.ShowDialog(this.TopLevelControl);
+            dialog.Dispose();
             return result;
         }
 

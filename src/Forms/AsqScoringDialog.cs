@@ -315,19 +315,16 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
         return;
       }
       this.grid.ActiveRow = grid.Rows[0];
-      // By the order the columns were added, index 4 is COMMUNICATION. The tab below then moves on
-      // from it.
+      // By the order the columns were added, index 4 is COMMUNICATION, the first score shown.
       this.grid.ActiveCell = this.grid.ActiveRow.Cells[4];
-      grid.PerformAction(Infragistics.Win.UltraWinGrid.UltraGridAction.NextCellByTab);
       grid.PerformAction(Infragistics.Win.UltraWinGrid.UltraGridAction.EnterEditMode);
-      // Queued with BeginInvoke, so the tab and edit run again only after the current Load
-      // handling returns.
+      // Queued with BeginInvoke, so the edit runs again only after the current Load handling
+      // returns.
       this.BeginInvoke(new MethodInvoker(this.EnterEditModeOnFirstScore));
     }
 
     public void EnterEditModeOnFirstScore()
     {
-      grid.PerformAction(Infragistics.Win.UltraWinGrid.UltraGridAction.NextCellByTab);
       grid.PerformAction(Infragistics.Win.UltraWinGrid.UltraGridAction.EnterEditMode);
     }
 
@@ -382,7 +379,7 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
 
     private float ParseCutoffValue(string p)
     {
-      return float.Parse(p.Replace("(","").Replace(")",""));
+      return float.Parse(p.Replace("(","").Replace(")",""), System.Globalization.CultureInfo.InvariantCulture);
     }
 
     private void AsqScoringDialog_Load(object sender, System.EventArgs e)

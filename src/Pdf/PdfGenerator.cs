@@ -33,9 +33,8 @@ namespace GalvoZa.Xo.Components.ASQ.Pdf
 
         public PdfGenerator()
         {
-            // Path.GetTempFileName creates an empty .tmp file. The output goes to a different file
-            // whose name adds this extension.
-            Outfile = Path.GetTempFileName() + TempFileExtension;
+            // A random name in the temp folder; no file is made until Print writes the output.
+            Outfile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + TempFileExtension;
             SourceDirectory = Path.Combine(Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "GARRALIN"), "WCM"), "ASQ");
         }
 
