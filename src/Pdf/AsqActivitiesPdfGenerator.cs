@@ -21,14 +21,14 @@ namespace GalvoZa.Xo.Components.ASQ.Pdf
             return Print(this.AsqProfile);
         }
 
-        protected override bool Print(AsqProfile aSession)
+        protected override bool Print(AsqProfile aProfile)
         {
             Stream templateStream = null;
             Document document = null;
             try
             {
                 PdfReader reader = null;
-                templateStream = OpenPdfStream(aSession.InterventionFormFileName);
+                templateStream = OpenPdfStream(aProfile.InterventionFormFileName);
                 reader = new PdfReader(templateStream);
 
                 // Build new document, page size taken from template
@@ -46,7 +46,7 @@ namespace GalvoZa.Xo.Components.ASQ.Pdf
 
                 // Here the banner is drawn after the template, so it lies on top of it, the
                 // reverse of the questionnaire follow-up pages.
-                WritePageBanner(contentByte, aSession);
+                WritePageBanner(contentByte, aProfile);
                 return true;
             }
             catch (Exception exception)

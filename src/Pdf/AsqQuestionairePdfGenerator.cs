@@ -34,7 +34,7 @@ namespace GalvoZa.Xo.Components.ASQ.Pdf
         /// Errors are written to standard error and reported as false, and Outfile may already
         /// exist with partial content.
         /// </summary>
-        protected virtual bool Print(AsqProfile aSession)
+        protected virtual bool Print(AsqProfile aProfile)
         {
             Stream templateStream1 = null;
             Stream templateStream2 = null;
@@ -46,7 +46,7 @@ namespace GalvoZa.Xo.Components.ASQ.Pdf
                 PdfReader reader2 = null;
 
                 templateStream1 = OpenPdfStream("Page 1 Questionnaire.pdf");
-                templateStream2 = OpenPdfStream(aSession.Asq);
+                templateStream2 = OpenPdfStream(aProfile.Asq);
 
                 reader1 = new PdfReader(templateStream1);
                 reader2 = new PdfReader(templateStream2);
@@ -69,9 +69,9 @@ namespace GalvoZa.Xo.Components.ASQ.Pdf
 
                 // The cover is drawn first so the title and page number sit on top of it. The
                 // tables flow into page 1 because they are added before the first NewPage.
-                WriteMonthTitle(contentByte, aSession);
-                WriteChildTable(document, aSession);
-                WriteParentTable(document, aSession);
+                WriteMonthTitle(contentByte, aProfile);
+                WriteChildTable(document, aProfile);
+                WriteParentTable(document, aProfile);
                 WritePageNumber(contentByte, 1, numberOfPages);
 
                 // Generate the follow up pages
@@ -82,7 +82,7 @@ namespace GalvoZa.Xo.Components.ASQ.Pdf
                     document.NewPage();                                                                                     // add new page to document
 
                     // The imported page is painted after the banner and so lies over it.
-                    WritePageBanner(contentByte, aSession);
+                    WritePageBanner(contentByte, aProfile);
 
                     page = writer.GetImportedPage(reader2, page2);                                                          // get next page from template
                     contentByte.AddTemplate(page, 0, 0);                                                                    // add page to output directbyte
@@ -123,33 +123,33 @@ namespace GalvoZa.Xo.Components.ASQ.Pdf
             aContentBytes.SetFontAndSize(bf, 12);
             aContentBytes.SetGrayStroke(100);
             aContentBytes.SetColorFill(BaseColor.Black);
-            aContentBytes.ShowTextAligned(1, aNumber.ToString() + " of " + total.ToString(), 306, 18, 0.0f);
+            aContentBytes.ShowTextAligned(PdfContentByte.ALIGN_CENTER, aNumber.ToString() + " of " + total.ToString(), 306, 18, 0.0f);
             aContentBytes.EndText();
         }
 
-        public void WritePageBanner(PdfContentByte aContentBytes, AsqProfile aSession)
+        public void WritePageBanner(PdfContentByte aContentBytes, AsqProfile aProfile)
         {
             // The date is the day of printing, not a stored test date.
-            string banner = "Child: " + aSession.PatientName + "       Chart: " + aSession.Chart + "       Date of test:  " + System.DateTime.Now.ToShortDateString();
+            string banner = "Child: " + aProfile.PatientName + "       Chart: " + aProfile.Chart + "       Date of test:  " + System.DateTime.Now.ToShortDateString();
             BaseFont bf = BaseFont.CreateFont("Times-BoldItalic", "Cp1252", false);
             aContentBytes.BeginText();
             aContentBytes.SetFontAndSize(bf, 10);
-            aContentBytes.ShowTextAligned(1, banner, 306, 763, 0.0f);                                                    
+            aContentBytes.ShowTextAligned(PdfContentByte.ALIGN_CENTER, banner, 306, 763, 0.0f);                                                    
             aContentBytes.EndText();
         }
 
-        public void WriteMonthTitle(PdfContentByte aContentBytes, AsqProfile aSession)
+        public void WriteMonthTitle(PdfContentByte aContentBytes, AsqProfile aProfile)
         {
             // Centred at x 306, 48 pt high, on the cover page only.
-            string title = aSession.Month + " Months";
+            string title = aProfile.Month + " Months";
             BaseFont bf = BaseFont.CreateFont("Times-BoldItalic", "Cp1252", false);
             aContentBytes.BeginText();
             aContentBytes.SetFontAndSize(bf, 48);
-            aContentBytes.ShowTextAligned(1, title, 306, 630, 0.0f);        
+            aContentBytes.ShowTextAligned(PdfContentByte.ALIGN_CENTER, title, 306, 630, 0.0f);        
             aContentBytes.EndText();
         }
 
-        public void WriteParentTable(Document aDocument, AsqProfile aSession)
+        public void WriteParentTable(Document aDocument, AsqProfile aProfile)
         {
             Table table = new Table(5, 8);
             // Cells use only columns 1 and 2, and the other columns have zero width.
@@ -167,21 +167,21 @@ namespace GalvoZa.Xo.Components.ASQ.Pdf
             Font fSmallBold = new Font(bfBig, 13, Font.BOLD);
 
             table.AddCell(new Cell(new Chunk("Person filling out this Questionnaire:", fBig)), new Point(0, 1));
-            table.AddCell(new Cell(new Chunk(aSession.Mom, fSmallBold)), new Point(0, 2));
+            table.AddCell(new Cell(new Chunk(aProfile.Mom, fSmallBold)), new Point(0, 2));
 
             table.AddCell(new Cell(new Chunk("What is your relationship to the child:", fBig)), new Point(1, 1));
-            table.AddCell(new Cell(new Chunk(aSession.Rel, fSmallBold)), new Point(1, 2));
+            table.AddCell(new Cell(new Chunk(aProfile.Rel, fSmallBold)), new Point(1, 2));
 
             table.AddCell(new Cell(new Chunk("Home phone:", fBig)), new Point(2, 1));
-            table.AddCell(new Cell(new Chunk(aSession.Phone, fSmallBold)), new Point(2, 2));
+            table.AddCell(new Cell(new Chunk(aProfile.Phone, fSmallBold)), new Point(2, 2));
 
             table.AddCell(new Cell(new Chunk("Mailing Address:", fBig)), new Point(3, 1));
-            table.AddCell(new Cell(new Chunk(aSession.MailingAddress(), fSmallBold)), new Point(3, 2));
+            table.AddCell(new Cell(new Chunk(aProfile.MailingAddress(), fSmallBold)), new Point(3, 2));
 
             aDocument.Add(table);
         }
 
-        public void WriteChildTable(Document aDocument, AsqProfile aSession)
+        public void WriteChildTable(Document aDocument, AsqProfile aProfile)
         {
             // 8 rows are reserved, and rows 0 to 6 are filled. Each Point is (row, column).
             Table table = new Table(5, 8);
@@ -198,16 +198,16 @@ namespace GalvoZa.Xo.Components.ASQ.Pdf
             Font fSmallBold = new Font(bfBig, 13, Font.BOLD);
 
             table.AddCell(new Cell(new Chunk("Child's name:", fBig)), new Point(0, 1));
-            table.AddCell(new Cell(new Chunk(aSession.PatientName, fSmallBold)), new Point(0, 2));
+            table.AddCell(new Cell(new Chunk(aProfile.PatientName, fSmallBold)), new Point(0, 2));
 
             table.AddCell(new Cell(new Chunk("Chart number:", fBig)), new Point(1, 1));
-            table.AddCell(new Cell(new Chunk(aSession.Chart, fSmallBold)), new Point(1, 2));
+            table.AddCell(new Cell(new Chunk(aProfile.Chart, fSmallBold)), new Point(1, 2));
             
             table.AddCell(new Cell(new Chunk("Data of birth:", fBig)), new Point(2, 1));
-            table.AddCell(new Cell(new Chunk(aSession.Dob, fSmallBold)), new Point(2, 2));
+            table.AddCell(new Cell(new Chunk(aProfile.Dob, fSmallBold)), new Point(2, 2));
             
             table.AddCell(new Cell(new Chunk("Corrected DOB:", fBig)), new Point(3, 1));
-            table.AddCell(new Cell(new Chunk(aSession.Cdob, fSmallBold)), new Point(3, 2));
+            table.AddCell(new Cell(new Chunk(aProfile.Cdob, fSmallBold)), new Point(3, 2));
             
             // Row 4 has only a note in column 1, qualifying the corrected date of birth above it.
             table.AddCell(new Cell(new Chunk("(If child was premature)", fBig)), new Point(4, 1));
@@ -217,7 +217,7 @@ namespace GalvoZa.Xo.Components.ASQ.Pdf
             table.AddCell(new Cell(new Chunk(System.DateTime.Now.ToShortDateString(), fSmallBold)), new Point(5, 2));
 
             table.AddCell(new Cell(new Chunk("Next valid test time:", fBig)), new Point(6, 1));
-            table.AddCell(new Cell(new Chunk(aSession.Next, fSmallBold)), new Point(6, 2));
+            table.AddCell(new Cell(new Chunk(aProfile.Next, fSmallBold)), new Point(6, 2));
             aDocument.Add(table);
         }
     }
