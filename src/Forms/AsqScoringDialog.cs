@@ -105,11 +105,11 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
     /// </summary>
     public bool ValidDataOrPrompt()
     {
-      foreach (String k in new String[] 
+      foreach (String column in new String[] 
         { "FINE MOTOR","GROSS MOTOR",
           "PROBLEM SOLVING","SOCIAL","COMMUNICATION" } )
       {
-        if (PromptBadValue(this.ParseValidValue(this.InputScoresRow[k].ToString())))
+        if (PromptBadValue(this.ParseValidValue(this.InputScoresRow[column].ToString())))
           return false;
       }
       return true;
@@ -169,65 +169,65 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
       this.GridTable.Columns.Add("SOCIAL CUTOFF");
       this.grid.DataSource = this.GridTable;
 
-      Infragistics.Win.UltraWinGrid.UltraGridBand L1 = this.grid.DisplayLayout.Bands[0];
-      L1.Groups.Clear();
-      L1.Groups.Add("DATE", "Date");
-      L1.Groups.Add("G0", "ASQ\n(months)");
-      L1.Groups.Add("G1", "Communi-\ncation");
-      L1.Groups.Add("G2", "Gross\nMotor");
-      L1.Groups.Add("G3", "Fine\nMotor");
-      L1.Groups.Add("G4", "Problem\nSolving");
-      L1.Groups.Add("G5", "Personal\nSocial");
-      L1.ColHeaderLines = 2;
-      L1.GroupHeaderLines = 2;
-      L1.ColHeadersVisible = false; // need stringent header height control
-      L1.GroupHeadersVisible = true;
+      Infragistics.Win.UltraWinGrid.UltraGridBand band = this.grid.DisplayLayout.Bands[0];
+      band.Groups.Clear();
+      band.Groups.Add("DATE", "Date");
+      band.Groups.Add("G0", "ASQ\n(months)");
+      band.Groups.Add("G1", "Communi-\ncation");
+      band.Groups.Add("G2", "Gross\nMotor");
+      band.Groups.Add("G3", "Fine\nMotor");
+      band.Groups.Add("G4", "Problem\nSolving");
+      band.Groups.Add("G5", "Personal\nSocial");
+      band.ColHeaderLines = 2;
+      band.GroupHeaderLines = 2;
+      band.ColHeadersVisible = false; // need stringent header height control
+      band.GroupHeadersVisible = true;
       
-      L1.Groups["DATE"].Columns.Add(L1.Columns["ASQ TEST DATE"]);
-      L1.Groups["G0"].Columns.Add(L1.Columns["ASQ FORM (MOS)"]);
-      L1.Groups["G1"].Columns.Add(L1.Columns["COMMUNICATION"]);
-      L1.Groups["G1"].Columns.Add(L1.Columns["COMMUNICATION CUTOFF"]);
-      L1.Groups["G2"].Columns.Add(L1.Columns["GROSS MOTOR"]);
-      L1.Groups["G2"].Columns.Add(L1.Columns["GROSS MOTOR CUTOFF"]);
-      L1.Groups["G3"].Columns.Add(L1.Columns["FINE MOTOR"]);
-      L1.Groups["G3"].Columns.Add(L1.Columns["FINE MOTOR CUTOFF"]);
-      L1.Groups["G4"].Columns.Add(L1.Columns["PROBLEM SOLVING"]);
-      L1.Groups["G4"].Columns.Add(L1.Columns["PROBLEM SOLVING CUTOFF"]);
-      L1.Groups["G5"].Columns.Add(L1.Columns["SOCIAL"]);
-      L1.Groups["G5"].Columns.Add(L1.Columns["SOCIAL CUTOFF"]);
+      band.Groups["DATE"].Columns.Add(band.Columns["ASQ TEST DATE"]);
+      band.Groups["G0"].Columns.Add(band.Columns["ASQ FORM (MOS)"]);
+      band.Groups["G1"].Columns.Add(band.Columns["COMMUNICATION"]);
+      band.Groups["G1"].Columns.Add(band.Columns["COMMUNICATION CUTOFF"]);
+      band.Groups["G2"].Columns.Add(band.Columns["GROSS MOTOR"]);
+      band.Groups["G2"].Columns.Add(band.Columns["GROSS MOTOR CUTOFF"]);
+      band.Groups["G3"].Columns.Add(band.Columns["FINE MOTOR"]);
+      band.Groups["G3"].Columns.Add(band.Columns["FINE MOTOR CUTOFF"]);
+      band.Groups["G4"].Columns.Add(band.Columns["PROBLEM SOLVING"]);
+      band.Groups["G4"].Columns.Add(band.Columns["PROBLEM SOLVING CUTOFF"]);
+      band.Groups["G5"].Columns.Add(band.Columns["SOCIAL"]);
+      band.Groups["G5"].Columns.Add(band.Columns["SOCIAL CUTOFF"]);
 
-      foreach (Infragistics.Win.UltraWinGrid.UltraGridGroup group in L1.Groups) 
+      foreach (Infragistics.Win.UltraWinGrid.UltraGridGroup group in band.Groups) 
         group.Header.Appearance.TextHAlign = Infragistics.Win.HAlign.Center;
-      foreach (Infragistics.Win.UltraWinGrid.UltraGridColumn d in L1.Columns)
+      foreach (Infragistics.Win.UltraWinGrid.UltraGridColumn column in band.Columns)
       {
-        d.MinWidth = 50;
-        d.CellAppearance.TextHAlign = Infragistics.Win.HAlign.Center;
-        if (d.Header.Caption.EndsWith("CUTOFF"))
+        column.MinWidth = 50;
+        column.CellAppearance.TextHAlign = Infragistics.Win.HAlign.Center;
+        if (column.Header.Caption.EndsWith("CUTOFF"))
         {
-          d.CellActivation = Infragistics.Win.UltraWinGrid.Activation.Disabled;
-          d.CellAppearance.BackColor = Color.LightGray;
-          d.CellAppearance.ForeColor = Color.Black;
+          column.CellActivation = Infragistics.Win.UltraWinGrid.Activation.Disabled;
+          column.CellAppearance.BackColor = Color.LightGray;
+          column.CellAppearance.ForeColor = Color.Black;
         }
         // Captions are overwritten here, after the CUTOFF check above has read them. Moving this
         // line earlier would stop the cutoff columns from being disabled and greyed.
-        d.Header.Caption = "X";
+        column.Header.Caption = "X";
       }
-      L1.Columns["ASQ TEST DATE"].CellActivation 
+      band.Columns["ASQ TEST DATE"].CellActivation 
           = Infragistics.Win.UltraWinGrid.Activation.Disabled;
-      L1.Columns["ASQ TEST DATE"].CellAppearance.BackColor=Color.LightGray;
-      L1.Columns["ASQ TEST DATE"].CellAppearance.ForeColor=Color.Black;
-      L1.Columns["ASQ TEST DATE"].CellAppearance.FontData.Bold 
+      band.Columns["ASQ TEST DATE"].CellAppearance.BackColor=Color.LightGray;
+      band.Columns["ASQ TEST DATE"].CellAppearance.ForeColor=Color.Black;
+      band.Columns["ASQ TEST DATE"].CellAppearance.FontData.Bold 
         = Infragistics.Win.DefaultableBoolean.False;
-      L1.Columns["ASQ TEST DATE"].MinWidth = 60;
-      L1.Columns["ASQ FORM (MOS)"].CellActivation 
+      band.Columns["ASQ TEST DATE"].MinWidth = 60;
+      band.Columns["ASQ FORM (MOS)"].CellActivation 
           = Infragistics.Win.UltraWinGrid.Activation.Disabled;
-      L1.Columns["ASQ FORM (MOS)"].CellAppearance.BackColor=Color.LightGray;
-      L1.Columns["ASQ FORM (MOS)"].CellAppearance.ForeColor=Color.Black;
-      L1.Columns["ASQ FORM (MOS)"].CellAppearance.FontData.Bold 
+      band.Columns["ASQ FORM (MOS)"].CellAppearance.BackColor=Color.LightGray;
+      band.Columns["ASQ FORM (MOS)"].CellAppearance.ForeColor=Color.Black;
+      band.Columns["ASQ FORM (MOS)"].CellAppearance.FontData.Bold 
         = Infragistics.Win.DefaultableBoolean.False;
-      L1.Columns["ASQ FORM (MOS)"].MinWidth = 70;
+      band.Columns["ASQ FORM (MOS)"].MinWidth = 70;
       // Sorts by test date, descending.
-      L1.SortedColumns.Add("ASQ TEST DATE",true);
+      band.SortedColumns.Add("ASQ TEST DATE",true);
 
       this.grid.DisplayLayout.Override.CellAppearance.ForeColorDisabled = Color.Black;
       this.grid.DisplayLayout.Override.ActiveRowAppearance.BackColor = Color.White;
@@ -251,10 +251,10 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
       this.grid.DisplayLayout.Override.RowAppearance.BorderColor = Color.Black;
 
 
-      DateTime viti = Profile.Context.Visit.DateTime; 
+      DateTime visitTime = Profile.Context.Visit.DateTime; 
       // Drops the time of day so the visit can equal a date-only test date. For example, a visit
       // at 14:30 becomes midnight of the same day.
-      DateTime vitd = new DateTime(viti.Year, Profile.Context.Visit.DateTime.Month, 
+      DateTime visitDay = new DateTime(visitTime.Year, Profile.Context.Visit.DateTime.Month, 
           Profile.Context.Visit.DateTime.Day);
 
 
@@ -272,9 +272,9 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
              "SOCIAL", "SOCIAL CUTOFF","COMMUNICATION", "COMMUNICATION CUTOFF","ASQ FORM (MOS)",
              "ASQ TEST DATE" })
           {
-            string t = this.NewScoresRow[cell].ToString();
+            string text = this.NewScoresRow[cell].ToString();
             // "*" placeholders are shown as blank cells.
-            this.InputScoresRow[cell] = t.Equals("*") ? "" : t;
+            this.InputScoresRow[cell] = text.Equals("*") ? "" : text;
           }
           this.InputScoresRow["MODE"] = "NEWSCORES";
           this.GridTable.Rows.Add(this.InputScoresRow);
@@ -283,8 +283,8 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
         {
           // Every other row must hold a parseable test date, or DateTime.Parse throws and the grid
           // is never built.
-          DateTime test_id = DateTime.Parse(data["ASQ TEST DATE"].ToString());
-          if (test_id.Equals(vitd))
+          DateTime testDate = DateTime.Parse(data["ASQ TEST DATE"].ToString());
+          if (testDate.Equals(visitDay))
           {
             this.NewScoresRow = data;
             this.InputScoresRow = this.GridTable.NewRow();
@@ -293,8 +293,8 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
               "SOCIAL", "SOCIAL CUTOFF","COMMUNICATION", "COMMUNICATION CUTOFF","ASQ FORM (MOS)",
               "ASQ TEST DATE" })
             {
-              string t = this.NewScoresRow[cell].ToString();
-              this.InputScoresRow[cell] = t.Equals("*") ? "" : t;
+              string text = this.NewScoresRow[cell].ToString();
+              this.InputScoresRow[cell] = text.Equals("*") ? "" : text;
             }
             this.InputScoresRow["MODE"] = "NEWSCORES";
             this.GridTable.Rows.Add(this.InputScoresRow);
@@ -377,9 +377,9 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
       }
     }
 
-    private float ParseCutoffValue(string p)
+    private float ParseCutoffValue(string aCutoff)
     {
-      return float.Parse(p.Replace("(","").Replace(")",""), System.Globalization.CultureInfo.InvariantCulture);
+      return float.Parse(aCutoff.Replace("(","").Replace(")",""), System.Globalization.CultureInfo.InvariantCulture);
     }
 
     private void AsqScoringDialog_Load(object sender, System.EventArgs e)
