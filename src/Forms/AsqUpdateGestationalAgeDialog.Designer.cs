@@ -123,7 +123,7 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Name = "AsqUpdateGestationalAgeDialog";
             this.Text = "Update Gestational Age at Delivery";
-            this.Load += new System.EventHandler(this.AsqPrintAsqQuestionaireDialog_Load);
+            this.Load += new System.EventHandler(this.AsqUpdateGestationalAgeDialog_Load);
             this.groupBox1.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -65,7 +65,7 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
             this.Close();
         }
 
-        private void AsqPrintAsqQuestionaireDialog_Load(object sender, EventArgs e)
+        private void AsqUpdateGestationalAgeDialog_Load(object sender, EventArgs e)
         {
             // Profile must be set before the dialog is shown, because Load fetches results and
             // reads the current weeks from it.
