@@ -271,7 +271,7 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
         }
 
         #endregion
-        #region BMXNetConsumer Interface
+        #region ModelConsumer events
 
         private void HookEvents()
         {
@@ -556,9 +556,8 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
                     float cutoff = this.ParseCutoffValue(row.Cells[cutoffColumn].Text);
                     // A score is flagged when it is at or below its cutoff, e.g. score 25 against
                     // "(25.5)" gives 25 <= 25.5 and the cell turns purple. A negative parse result
-                    // is never flagged. The non-short-circuit & evaluates both sides, which
-                    // changes nothing here.
-                    if (score >= 0 & score <= cutoff)
+                    // is never flagged.
+                    if (score >= 0 && score <= cutoff)
                     {
                         row.Cells[cutoffColumn].Appearance.ForeColor = Color.White;
                         row.Cells[cutoffColumn].Appearance.BackColor2 = Color.Purple;
@@ -580,10 +579,10 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
             }
         }
 
-        private float ParseCutoffValue(string p)
+        private float ParseCutoffValue(string aCutoff)
         {
             // Remove grouping parenthesis
-            return float.Parse(p.Replace("(", "").Replace(")", ""), System.Globalization.CultureInfo.InvariantCulture);
+            return float.Parse(aCutoff.Replace("(", "").Replace(")", ""), System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public int ParseValidValue(string aString)
@@ -596,12 +595,12 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
             // Every button requires a loaded Asq with the patient in the ASQ age range. Score
             // entry also requires an unlocked visit and CanEnterNewData.
             bool affirmative = Asq != null && this.Asq.IsWithinAsqRange;
-            printQuestionaireButton.Enabled = this.Context == null || !this.Context.HasPatient ? false : affirmative;
-            enterScoresButton.Enabled = this.Context == null || !this.Context.HasUnlockedVisit || !CanEnterNewData ? false : affirmative;
-            printActivitiesButton.Enabled = this.Context == null || !this.Context.HasPatient ? false : affirmative;
+            printQuestionaireButton.Enabled = this.Context != null && this.Context.HasPatient && affirmative;
+            enterScoresButton.Enabled = this.Context != null && this.Context.HasUnlockedVisit && CanEnterNewData && affirmative;
+            printActivitiesButton.Enabled = this.Context != null && this.Context.HasPatient && affirmative;
             // Gestational age can be changed only with an unlocked visit, while printing needs
             // just a patient.
-            updateGestationalAgeButton.Enabled = this.Context == null || !this.Context.HasUnlockedVisit ? false : affirmative;
+            updateGestationalAgeButton.Enabled = this.Context != null && this.Context.HasUnlockedVisit && affirmative;
         }
 
         public void UpdateMessageAndMode()
@@ -629,7 +628,6 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
             }
             else
             {
-                bool hasFutureResults = Asq.HasResultsNewThanVisit;
                 switch (Asq.ProfileStatus)
                 {
                     case 0:
@@ -659,7 +657,7 @@ namespace GalvoZa.Xo.Components.ASQ.Forms
                 }
                 if (this.Asq != null && this.Asq.HasPatient)
                 {
-                    source += String.Concat(" (Gestational age is ", this.Asq.PatientsGenstationalAge.ToString(), " weeks)");
+                    source += " (Gestational age is " + this.Asq.PatientsGenstationalAge.ToString() + " weeks)";
                 }
             }
             messageLabel.Text = source;
