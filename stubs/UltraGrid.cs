@@ -803,11 +803,11 @@ namespace Infragistics.Win.UltraWinGrid
                 return;
             }
             string key = this._view.Columns[e.ColumnIndex].Name;
-            this.Paint(e.CellStyle, this._band.Columns[key].CellAppearance);
-            this.Paint(e.CellStyle, this.CellAppearanceOf(KeyOf(this._view.Rows[e.RowIndex]), key, false));
+            this.ApplyAppearance(e.CellStyle, this._band.Columns[key].CellAppearance);
+            this.ApplyAppearance(e.CellStyle, this.CellAppearanceOf(KeyOf(this._view.Rows[e.RowIndex]), key, false));
         }
 
-        private void Paint(DataGridViewCellStyle style, Appearance appearance)
+        private void ApplyAppearance(DataGridViewCellStyle style, Appearance appearance)
         {
             if (appearance == null)
             {
